@@ -1,0 +1,10 @@
+namespace RALVAVEX.Core
+{
+    /// <summary>
+    /// Facts about the current request.
+    /// </summary>
+    public interface IWebHelper
+    {
+        string GetCurrentIpAddress();
+    }
+}

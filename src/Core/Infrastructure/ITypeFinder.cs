@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace RALVAVEX.Core.Infrastructure
+{
+    /// <summary>
+    /// Finds the application's types.
+    /// </summary>
+    public interface ITypeFinder
+    {
+        IEnumerable<Type> FindClassesOfType<T>();
+    }
+}
