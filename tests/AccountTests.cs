@@ -63,7 +63,9 @@ namespace RALVAVEX.Web.Mvc.Tests
         public async Task SignOut_RedirectsToLogin()
         {
             var (client, _) = await SignIn("alice@example.com");
-            await client.PostAsync("/Account/Logout", null);
+            var cookies = (await client.PostAsync("/Account/Logout", null)).Headers.GetValues("Set-Cookie").ToList();
+            Assert.Contains(cookies, c => c.StartsWith("UserName=;") && c.Contains("expires=Thu, 01 Jan 1970"));
+            Assert.Contains(cookies, c => c.StartsWith("UserEmail=;") && c.Contains("expires=Thu, 01 Jan 1970"));
             var answer = await client.GetAsync("/Account");
             Assert.Equal(HttpStatusCode.Redirect, answer.StatusCode);
             Assert.Equal("/Account/Login", answer.Headers.Location.AbsolutePath);

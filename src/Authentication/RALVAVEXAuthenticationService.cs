@@ -123,6 +123,8 @@ namespace RALVAVEX.Web.Mvc.Authentication
         {
             // The cache is cleared before sign-out, so it is gone even if sign-out throws.
             _cachedUser = null;
+            _httpContextAccessor.HttpContext.Response.Cookies.Delete("UserName");
+            _httpContextAccessor.HttpContext.Response.Cookies.Delete("UserEmail");
             await _httpContextAccessor.HttpContext.SignOutAsync(CookieAuthenticationDefaults.AuthenticationScheme);
         }
 
