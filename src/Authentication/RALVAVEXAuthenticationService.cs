@@ -74,8 +74,7 @@ namespace RALVAVEX.Web.Mvc.Authentication
         {
             if (user == null)
             {
-                var ex = new RALVAVEXException(AppErrorCode.SignInError.ToInt(), "登录失败.user对象不能为空");
-                throw ex;
+                throw new RALVAVEXException(AppErrorCode.SignInError.ToInt(), "登录失败.user对象不能为空");
             }
 
             //create claims for user's username and role
